@@ -14,8 +14,8 @@ public class BM_report : UnityEngine.MonoBehaviour
     public UnityEngine.TextMesh GDS;
     public virtual void upReport()
     {
-        if (data.badminton.roundP > data.badminton.roundN) data.badminton.win = data.badminton.win + 1f;
-        data.badminton.match = data.badminton.match + 1f;
+        if (data.badminton.roundP > data.badminton.roundN) data.badminton.win = data.badminton.win + 1;
+        data.badminton.match = data.badminton.match + 1;
         data.badminton.GDS = (1f * (data.badminton.GDS * (data.badminton.match - 1f) + data.badminton.GD)) / data.badminton.match;
         GameData.save();
         this.setAll();
