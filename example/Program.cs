@@ -79,7 +79,7 @@ public static class Program {
 		Input.keyDown = KeyCode.None;
 	}
 
-	// the texts in view, top to bottom, locked menu items marked; the serve markers, the pause button and the ball above ground
+	// the texts in view, top to bottom, locked menu items marked; the serve markers, the net's clip, the pause button and the ball above ground
 	public static void Look () {
 		var seen = new List<(Vector3 at, string what)> ();
 		foreach (var go in Engine.objects) {
@@ -91,6 +91,9 @@ public static class Program {
 		}
 		foreach (var board in Scene.system.scoreboard)
 			seen.Add ((ScreenPoint (board.whoTurnT), "serve: " + (board.whoTurnT.localScale.x < 0 ? "NPC" : "player")));
+		var net = GameObject.Find ("net");
+		foreach (var clip in new[] { "stop", "pass" })
+			if (((Animation)net.GetComponent (typeof(Animation))).IsPlaying (clip)) seen.Add ((ScreenPoint (net.transform), "net: " + clip));
 		if (Scene.system.menu.pause.active) seen.Add ((ScreenPoint (Scene.system.menu.pause.transform), "pause"));
 		var ball = Scene.system.ball.transform.position;
 		if (ball.y >= 0) seen.Add ((ScreenPoint (Scene.system.ball.transform), "ball at " + ball.x.ToString ("F1") + ", " + ball.y.ToString ("F1") + ", " + ball.z.ToString ("F1")));

@@ -38,8 +38,8 @@ public static class Scene {
 		net.tag = "Net";
 		Box (net, new Vector3 (6.7f, 2, 0.1f)).isTrigger = true;
 		var netAnimation = net.AddComponent<Animation> ();
-		netAnimation.AddClip ("stop", 0.5f);
-		netAnimation.AddClip ("pass", 0.5f);
+		netAnimation.AddClip ("stop", 1);
+		netAnimation.AddClip ("pass", 1);
 
 		// the camera and what moves with it, just past its near plane
 		var cam = Make ("Main Camera", null, Vector3.zero);

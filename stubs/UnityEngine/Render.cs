@@ -44,11 +44,15 @@ namespace UnityEngine {
 	public class Animation : Component {
 		private Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState> ();
 		private string playing;
+		private float end;
 		public AnimationState this [string name] { get { return states[name]; } }
 		public void AddClip (string name, float length) { states[name] = new AnimationState { length = length }; }
-		public void Play (string name) { playing = name; }
+		public void Play (string name) {
+			playing = name;
+			end = Time.time + states[name].length;
+		}
 		public void Stop () { playing = null; }
-		public bool IsPlaying (string name) { return playing == name; }
+		public bool IsPlaying (string name) { return playing == name && Time.time < end; }
 	}
 
 	public class AnimationState {
