@@ -40,7 +40,7 @@ public static class Program {
 	public static Vector2? Where (string name) {
 		foreach (var go in Engine.objects) {
 			if (!go.active || go.name != name) continue;
-			var p = Camera.main.WorldToScreenPoint (go.transform.position);
+			var p = ScreenPoint (go.transform);
 			if (OnScreen (p)) return p;
 		}
 		Console.WriteLine ("no " + name + " on screen");

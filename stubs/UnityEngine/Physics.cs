@@ -89,7 +89,6 @@ namespace UnityEngine {
 					body.transform.position = from + body.velocity * Time.deltaTime;
 				}
 				var to = body.transform.position;
-				if (body.isKinematic) from = to;
 				var hits = boxes.Where (c => c.gameObject != body.gameObject).Select (c => (t: c.Hit (from, to), box: c)).Where (h => h.t >= 0).OrderBy (h => h.t).ToList ();
 				var touching = new List<Collider> ();
 				foreach (var (t, box) in hits) {
