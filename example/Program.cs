@@ -13,7 +13,8 @@ using UnityEngine;
 
 public static class Program {
 	public static void Main () {
-		System.IO.Directory.CreateDirectory ("/sdcard");	// this machine stands in for the phone's storage
+		try { System.IO.Directory.CreateDirectory ("/sdcard"); }	// this machine stands in for the phone's storage
+		catch (Exception) { Console.WriteLine ("/sdcard can't be made: the save and break files won't be kept"); }	// the game goes on as on a phone without one
 		Scene.Load ();
 		Engine.Play (1);	// the main menu slides in
 		string line;
