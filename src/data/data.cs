@@ -165,7 +165,7 @@ public class data : MonoBehaviour {
 public class state : MonoBehaviour {
 	[System.NonSerialized] static public int timesMax = 999999999;
 	/* 擊球對象 */
-		[System.NonSerialized] static public int none;
+		[System.NonSerialized] static public int none = -1;
 		[System.NonSerialized] static public int player;
 		[System.NonSerialized] static public int npc = 1;
 		[System.NonSerialized] static public int ground = 2;
