@@ -126,7 +126,7 @@ public class BM_AI : MonoBehaviour {
 				if(gotoPos.z<0.5f)
 					gotoPos.z=0.5f;
 				//.........移動和旋轉部份像正確面對敵人
-				Vector2 angleDis=(Vector2)(racket.position-(model.position+(Vector3)new Vector2(0,0.6f)));
+				Vector2 angleDis=racket.position-(model.position+new Vector3(0,0.6f));
 				racket.position=Vector3.Lerp(racket.position,gotoPos,time);
 				float angle=450-Mathf.Atan2(angleDis.y,angleDis.x)*57.29578f;
 				Vector3 racketAngles=racket.localEulerAngles;

@@ -534,7 +534,7 @@ public class BM_system : MonoBehaviour {
 
 	//--- Start Catch Ball ---//
 	public virtual bool _get_touchBall () {
-		float distance = Vector2.Distance (cam.WorldToScreenPoint(ball.transform.position),(Vector2)Input.mousePosition);
+		float distance = Vector2.Distance (cam.WorldToScreenPoint(ball.transform.position),Input.mousePosition);
 		if (distance < ballHitFix) {
 			releaseTime = Time.time+0.06f;
 			return true;
