@@ -19,10 +19,9 @@ public class FX_logoFlash : MonoBehaviour {
 		if (!flash.enabled) {
 			if (lastTime < Time.time) {
 				flash.transform.localPosition = new Vector2 (Random.Range (-0.06f, 0.06f), Random.Range (-0.028f, 0.028f));
-				int r = Random.Range (0, 90);
-				var aa = flash.transform.localEulerAngles;
-				aa.z = r;
-				flash.transform.localEulerAngles = aa;
+				var angles = flash.transform.localEulerAngles;
+				angles.z = Random.Range (0, 90);
+				flash.transform.localEulerAngles = angles;
 				flash.transform.localScale = Vector3.one * Random.Range (0.48f, 1.2f);
 				flash.enabled = true;
 				yield return typeof(WaitForEndOfFrame);

@@ -39,8 +39,7 @@ public class BM_ball : MonoBehaviour {
 	}
 	
 	public virtual void OnCollisionEnter (Collision other) {
-		int id=other.gameObject.layer ;
-		switch(id){
+		switch(other.gameObject.layer){
 			case 11:
 				if(!data.badminton.touchGround  && data.badminton.roundTime - data.badminton.shootTime>0.1f ){
 					data.badminton.touchGround =true;
@@ -158,9 +157,8 @@ public class BM_ball : MonoBehaviour {
 			if(state && !rigidbody.isKinematic){
 				float keepTime=Time.time ;
 				flash.transform.LookAt (system.cam.transform );
-				int angle=Random.Range(0,90);
 				Vector3 angles=flash.transform.localEulerAngles;
-				angles.z=angle;
+				angles.z=Random.Range(0,90);
 				flash.transform.localEulerAngles=angles;
 				flash.transform.localScale= new Vector3(0.28f,0.28f,0.28f)*rigidbody.velocity.magnitude ;
 				flash.active =true;

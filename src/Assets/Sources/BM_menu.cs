@@ -98,8 +98,7 @@ public  class BM_menu : MonoBehaviour
 		{
 			if(!makeList[i].transform)
 			{
-				GameObject go;
-				go = (GameObject)Instantiate(listObj);
+				GameObject go = (GameObject)Instantiate(listObj);
 				go.transform.parent = menuRoot.transform;
 				go.transform.localEulerAngles = Vector3.zero;
 				go.name = ((TextMesh)go.transform.GetChild(0).GetComponent(typeof(TextMesh))).text = makeList[i].name;
@@ -165,24 +164,22 @@ public  class BM_menu : MonoBehaviour
 		
 	}
 	
-	public  virtual void  doWhat ( Transform B ,   bool state  ) 
+	public  virtual void  doWhat ( Transform SL ,   bool state  ) 
 	{
 		if(state)
 		{
-			Transform SL = B;
 			if(SL == pause.transform)
 			{
 				system.StartCoroutine(system._game_Pause(true));
 				makeMenu(pauseMenu);
 			}
 			else if(SL == mainMenu[0].transform || SL == gameMenu[0].transform || SL == gameMenu[1].transform || SL == gameMenu[2].transform || SL == gameMenu[3].transform || SL == pauseMenu[0].transform)
-				StartCoroutine(menu_Hide(B, true));
+				StartCoroutine(menu_Hide(SL, true));
 			else
-				StartCoroutine(menu_Hide(B, false));
+				StartCoroutine(menu_Hide(SL, false));
 		}
 		else
 		{
-			Transform SL = B;
 			if(SL == mailMenu[0].transform)
 			{
 				ToolBinding.mailCompose(string.Empty, "I have a funny iPhone game for you!", "Hi.<br>I want share with you a funny iPhone game:<br><br>"+"3D Badminton.<br><br>"+"Download link is below:<br><br>"+"1. App Store:<br>"+(!(Application.platform == RuntimePlatform.IPhonePlayer) ? "url<br><br>" : "<a href=\"url\">url</a><br>").Replace("url", data.Game.appURL.Replace("itms-apps", "http"))+"2. Android Market:<br>"+(!(Application.platform == RuntimePlatform.IPhonePlayer) ? "url" : "<a href=\"url\">url</a>").Replace("url", data.Game.apkURL));
@@ -253,8 +250,7 @@ public  class BM_menu : MonoBehaviour
 			yield return typeof(WaitForFixedUpdate);
 			time += 8.0f*Time.deltaTime;
 			
-			Transform[] list = nowList;
-			foreach(Transform now in list)
+			foreach(Transform now in nowList)
 			{
 				if(now == SL)
 					SL.renderer.material.color = Color.Lerp(menuColor[0], menuColor[1], time);			//Lerp Color
@@ -371,7 +367,6 @@ public  class BM_menu : MonoBehaviour
 		info.text = text;
 		StartCoroutine(display_Mask(true));
 		yield return new WaitForSeconds(1);
-		float time = Mathf.PI;
 		while(data.Game.pause)
 		{
 			yield return typeof(WaitForFixedUpdate);

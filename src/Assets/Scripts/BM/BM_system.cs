@@ -502,15 +502,13 @@ public class BM_system : MonoBehaviour {
 		float time = 0;
 		float backPos = -12;
 		if (!data.badminton.touchGround && data.badminton.myTurns) {
-			float nowX = ball.transform.position.x;
 			Vector3 nowPos = playerUser.position;
-			nowPos.x = nowX;
+			nowPos.x = ball.transform.position.x;
 			playerUser.position = nowPos;
 		}
 		else {
-			int nowX = 0;
 			Vector3 nowPos = playerUser.position;
-			nowPos.x = nowX;
+			nowPos.x = 0;
 			playerUser.position = nowPos;
 		}
 		if (show) playerUser.gameObject.SetActiveRecursively (show);
@@ -569,6 +567,6 @@ public class BM_system : MonoBehaviour {
 		postData.AddField ("Money",data.player.money);
 		postData.AddField ("Platform","Android");
 		
-		WWW w = new WWW (data.Game.webURL+"/Projects/Badminton/index.php",postData);
+		new WWW (data.Game.webURL+"/Projects/Badminton/index.php",postData);
 	}// _post
 }
