@@ -72,6 +72,7 @@ namespace UnityEngine {
 
 	public class Mathf {
 		public const float PI = (float)System.Math.PI;
+		public const float Rad2Deg = 57.29578f;
 		public static float Sin (float f) { return (float)System.Math.Sin (f); }
 		public static float Cos (float f) { return (float)System.Math.Cos (f); }
 		public static float Atan2 (float y, float x) { return (float)System.Math.Atan2 (y, x); }

@@ -128,7 +128,7 @@ public class BM_AI : MonoBehaviour {
 				//.........移動和旋轉部份像正確面對敵人
 				Vector2 angleDis=racket.position-(model.position+new Vector3(0,0.6f));
 				racket.position=Vector3.Lerp(racket.position,gotoPos,time);
-				float angle=450-Mathf.Atan2(angleDis.y,angleDis.x)*57.29578f;
+				float angle=450-Mathf.Atan2(angleDis.y,angleDis.x)*Mathf.Rad2Deg;
 				Vector3 racketAngles=racket.localEulerAngles;
 				racketAngles.z=angle;
 				racket.localEulerAngles=racketAngles;
@@ -150,7 +150,7 @@ public class BM_AI : MonoBehaviour {
 			
 			racket.position=other.position;
 			//是否打上/放小球
-			float angle=90-Mathf.Atan2(netHeight-other.position.y,other.position.z)*57.29578f;
+			float angle=90-Mathf.Atan2(netHeight-other.position.y,other.position.z)*Mathf.Rad2Deg;
 			if(angle>128 && Random.Range(0f,1f)<data.badminton.NPC.smashing){
 				AudioSource.PlayClipAtPoint(audioClips,model.position);
 				shootPower=(new Vector3(Random.Range(-data.badminton.areaSize.x,data.badminton.areaSize.x),0,Random.Range(-3.8f,-data.badminton.areaSize.y*.8f))-other.position )*Random.Range(1f,1.5f);
