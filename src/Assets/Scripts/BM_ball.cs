@@ -65,7 +65,7 @@ public class BM_ball : MonoBehaviour {
 				if(!data.badminton.touchGround)
 					transform.LookAt(transform.position +rigidbody.velocity );
 			}
-			StartCoroutine(_flash(transform.position.z>=0?false:true));
+			StartCoroutine(_flash(transform.position.z<0));
 		}
 	}
 	
@@ -213,7 +213,7 @@ public class BM_ball : MonoBehaviour {
 		//...........initial valaues
 		data.badminton.lastGetScore =data.badminton.whoGetScore ;
 
-		data.badminton.myTurns=data.badminton.whoGetScore<0?false:true;
+		data.badminton.myTurns=data.badminton.whoGetScore>=0;
 		data.badminton.shootTimes=(data.badminton.whoGetScore >=0)?0:state.timesMax ;
 		data.badminton.ballResetPos=new Vector3(0,-1,0);	//回到垃圾桶
 		float posX=data.badminton.areaSize.x *.5f;

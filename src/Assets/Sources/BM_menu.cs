@@ -182,7 +182,7 @@ public  class BM_menu : MonoBehaviour
 		{
 			if(SL == mailMenu[0].transform)
 			{
-				ToolBinding.mailCompose(string.Empty, "I have a funny iPhone game for you!", "Hi.<br>I want share with you a funny iPhone game:<br><br>"+"3D Badminton.<br><br>"+"Download link is below:<br><br>"+"1. App Store:<br>"+(!(Application.platform == RuntimePlatform.IPhonePlayer) ? "url<br><br>" : "<a href=\"url\">url</a><br>").Replace("url", data.Game.appURL.Replace("itms-apps", "http"))+"2. Android Market:<br>"+(!(Application.platform == RuntimePlatform.IPhonePlayer) ? "url" : "<a href=\"url\">url</a>").Replace("url", data.Game.apkURL));
+				ToolBinding.mailCompose(string.Empty, "I have a funny iPhone game for you!", "Hi.<br>I want share with you a funny iPhone game:<br><br>"+"3D Badminton.<br><br>"+"Download link is below:<br><br>"+"1. App Store:<br>"+(Application.platform != RuntimePlatform.IPhonePlayer ? "url<br><br>" : "<a href=\"url\">url</a><br>").Replace("url", data.Game.appURL.Replace("itms-apps", "http"))+"2. Android Market:<br>"+(Application.platform != RuntimePlatform.IPhonePlayer ? "url" : "<a href=\"url\">url</a>").Replace("url", data.Game.apkURL));
 				StartCoroutine(menu_Show());
 			}
 			else if(SL == mailMenu[1].transform)
@@ -370,7 +370,7 @@ public  class BM_menu : MonoBehaviour
 		while(data.Game.pause)
 		{
 			yield return typeof(WaitForFixedUpdate);
-			bool show = Mathf.Sin(2*Time.time) <= 0 ? false : true;
+			bool show = Mathf.Sin(2*Time.time) > 0;
 			if(show != info.gameObject.active)
 				info.gameObject.active = show;
 		}
