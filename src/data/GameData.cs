@@ -49,7 +49,7 @@ public class GameData : MonoBehaviour {
 		}
 		return false;
 	}
-	public static bool broken (BM_AI P ,Transform B) {
+	public static bool broken (BM_AI npc ,Transform ball) {
 		if (FileUtilities.FolderExists(data.Game.DocumentPath) == true) {
 			var txt = "Game Break Data\n";
 			txt += "finish"+"|"+data.Game.pause +"\n";
@@ -65,15 +65,15 @@ public class GameData : MonoBehaviour {
 			txt += "roundN"+"|"+data.badminton.roundN +"\n";
 			txt += "GD"+"|"+data.badminton.GD +"\n";
 			txt += "power"+"|"+data.badminton.power.x+"|"+data.badminton.power.y+"|"+data.badminton.power.z +"\n";
-			txt += "NPC Pose"+"|"+P._getPos() +"\n";
-			txt += "Ball Pose"+"|"+B.position.x+"|"+B.position.y+"|"+B.position.z +"\n";
-			txt += "Ball Rote"+"|"+B.localEulerAngles.x+"|"+B.localEulerAngles.y+"|"+B.localEulerAngles.z +"\n";
-			txt += "Ball Power"+"|"+B.rigidbody.velocity.x+"|"+B.rigidbody.velocity.y+"|"+B.rigidbody.velocity.z +"\n";
+			txt += "NPC Pose"+"|"+npc._getPos() +"\n";
+			txt += "Ball Pose"+"|"+ball.position.x+"|"+ball.position.y+"|"+ball.position.z +"\n";
+			txt += "Ball Rote"+"|"+ball.localEulerAngles.x+"|"+ball.localEulerAngles.y+"|"+ball.localEulerAngles.z +"\n";
+			txt += "Ball Power"+"|"+ball.rigidbody.velocity.x+"|"+ball.rigidbody.velocity.y+"|"+ball.rigidbody.velocity.z +"\n";
 			return FileUtilities.WriteFile(data.Game.breakPath, txt ,data.coding);
 		}
 		return false;
 	}
-	public static bool checkBroken (BM_AI P,BM_ball B) {
+	public static bool checkBroken (BM_AI npc,BM_ball ball) {
 		if (FileUtilities.FileExists(data.Game.breakPath) == true) {
 			var bPower = new Vector3();
 			var ballPos = new Vector3();
@@ -102,13 +102,13 @@ public class GameData : MonoBehaviour {
 					case "Ball Power" : bPower = new Vector3(float.Parse (word[1]),float.Parse (word[2]),float.Parse (word[3]));break;
 				}
 			}
-			P._setPos(npcPos,B.transform);
-			B._setPos(ballPos,ballRote);
+			npc._setPos(npcPos,ball.transform);
+			ball._setPos(ballPos,ballRote);
 			if (bPower.magnitude > 0) data.badminton.power = bPower;
 			data.Game.pause = false;
 			FileUtilities.DeleteFile(data.Game.breakPath);
 			return true;
-		} B._hideOther() ;
+		} ball._hideOther() ;
 		return false;
 	}
 	public virtual string roundTime () {

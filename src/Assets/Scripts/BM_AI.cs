@@ -51,15 +51,15 @@ public class BM_AI : MonoBehaviour {
 			racketCOL.enabled =false;
 			
 			float time=0f;
-			Vector3 fistPos=model.position;
+			Vector3 firstPos=model.position;
 			Vector3 gotoPos=data.badminton.lastGetScore>=0?transform.position :new Vector3(0,0,data.badminton.areaSize.y*0.6f);
 			racket.localEulerAngles =Vector3.zero;
 			
-			float speed=data.badminton.NPC.returnSpeed /Vector3.Distance(fistPos,gotoPos);
+			float speed=data.badminton.NPC.returnSpeed /Vector3.Distance(firstPos,gotoPos);
 			while(time<1){
 				yield return null;
 				time+=speed*Time.deltaTime;
-				model.position=Vector3.Lerp(fistPos,gotoPos,time);
+				model.position=Vector3.Lerp(firstPos,gotoPos,time);
 				racket.position=model.position+new Vector3(0,1.5f,-0.6f);
 			}
 			racketCOL.enabled =true;

@@ -20,7 +20,7 @@ public class BM_system : MonoBehaviour {
 	private float			fixCameraFar = 12;
 
 	//--- Touch ---//
-	private Vector2			menuFistTouch;
+	private Vector2			menuFirstTouch;
 	private float			firstTime;
 	private Vector2			firstTouch;
 	private Vector2			lastTouch;
@@ -36,7 +36,7 @@ public class BM_system : MonoBehaviour {
 	private bool			canShootBall;
 	private bool			haveTouchBall;
 	private bool			activeGame;
-	private float			puaseTime;
+	private float			pauseTime;
 
 	//--- Score board ---//
 	public BM_scoreboard[]	scoreboard;
@@ -163,7 +163,7 @@ public class BM_system : MonoBehaviour {
 	//--- Key event transfer I --- Key Down ---//
 	public virtual void _key_Down (Vector2 pos) {
 		firstTime = Time.time;
-		firstTouch = lastTouch = menuFistTouch = pos;// The First touch point
+		firstTouch = lastTouch = menuFirstTouch = pos;// The First touch point
 		canShootBall = true;
 		haveTouchBall = _get_touchBall ();
 	}// _key_Down
@@ -186,7 +186,7 @@ public class BM_system : MonoBehaviour {
 	public virtual void _key_Up (Vector2 pos) {
 		// Menu button ?
 		bool menuBtn = false;
-		bool drag = (Vector2.Distance (menuFistTouch,pos) > minTouch);
+		bool drag = (Vector2.Distance (menuFirstTouch,pos) > minTouch);
 		if (!drag)
 		if (Physics.Raycast (Camera.main.ScreenPointToRay (pos), out hit, 100f) && hit.transform.tag == "Menu") {
 			menu.touchButton (hit.transform);
@@ -347,8 +347,8 @@ public class BM_system : MonoBehaviour {
 	
 	//--- Game pause or continue ---//
 	public virtual IEnumerator _game_Pause (bool pause) {
-		puaseTime = Time.time;
-		float keepTime = puaseTime;
+		pauseTime = Time.time;
+		float keepTime = pauseTime;
 		StartCoroutine_Auto (show_Player(pause));
 		if (!pause) {
 			// Camera fix rotation ... 1sec
@@ -356,7 +356,7 @@ public class BM_system : MonoBehaviour {
 			AudioSource.PlayClipAtPoint (AC[3],Vector3.zero);
 		}
 		// Prevent bugs for too fast
-		if (keepTime == puaseTime) {
+		if (keepTime == pauseTime) {
 			data.badminton.roteTime = Mathf.PI;
 			data.Game.over = pause;
 			
