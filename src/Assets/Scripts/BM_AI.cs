@@ -27,7 +27,7 @@ public class BM_AI : MonoBehaviour {
 	
 	public virtual void INI (int id) {	//...................
 		data.badminton.NPC = data.badminton.style[id];
-		//初始化partβ
+		//初始化
 		if(!model) {
 			model=transform.Find("model");
 			racket=transform.Find("racket");
