@@ -223,8 +223,8 @@ public class BM_system : MonoBehaviour {
 		float times = (Time.time-firstTime);
 		if (times > 0.5f) return;
 		
-		Vector3 nm = cam.transform.TransformDirection (Input.mousePosition-(Vector3)firstTouch)/times;
-		Vector3 velocity = new Vector3(nm.x,nm.y,nm.z+nm.magnitude*2*0.8f)*powerFix;
+		Vector3 swipe = cam.transform.TransformDirection (Input.mousePosition-(Vector3)firstTouch)/times;
+		Vector3 velocity = new Vector3(swipe.x,swipe.y,swipe.z+swipe.magnitude*2*0.8f)*powerFix;
 		float mag = velocity.magnitude;
 		if (mag < moveSpeedMin) velocity = moveSpeedMin*velocity / mag;
 		else if (mag > moveSpeedMax) velocity = moveSpeedMax*velocity / mag;
