@@ -49,6 +49,19 @@ public class JobTests {
 	}
 
 	[Fact]
+	public void TheNpcStylesReadTheSameOnAPhoneThatWritesDecimalCommas () {
+		var culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo ("de-DE");
+		try {
+			Play.Load ();
+			Play.Match ("Easy");
+		} finally {
+			System.Globalization.CultureInfo.CurrentCulture = culture;
+		}
+		Assert.Equal ((3.6f, 2f, 0.05f), (data.badminton.NPC.moveSpeed, data.badminton.NPC.returnSpeed, data.badminton.NPC.smashing));
+	}
+
+	[Fact]
 	public void ASwipeAcrossTheBallShootsItTowardTheNpc () {
 		Play.Load ();
 		Play.Match ("Easy");

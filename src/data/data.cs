@@ -134,13 +134,13 @@ public class playerStyle {
 				case "modelColor" : modelColor = Math.str2color (table[l, i]);break;
 				case "racketMesh" : racketMesh = int.Parse (table[l, i]);break;
 				case "racketTexture" : racketTexture = int.Parse (table[l, i]);break;
-				case "moveSpeed" : moveSpeed = float.Parse (table[l, i]);break;
-				case "returnSpeed" : returnSpeed = float.Parse (table[l, i]);break;
-				case  "strength" : strength = float.Parse (table[l, i]);break;
-				case "canGetHeight" : canGetHeight = float.Parse (table[l, i]);break;
-				case "standAt" : standAt = float.Parse (table[l, i]);break;
-				case "smashing" : smashing = float.Parse (table[l, i]);break;
-				case "missBall" : missBall = float.Parse (table[l, i]);break;
+				case "moveSpeed" : moveSpeed = float.Parse (table[l, i], System.Globalization.CultureInfo.InvariantCulture);break;
+				case "returnSpeed" : returnSpeed = float.Parse (table[l, i], System.Globalization.CultureInfo.InvariantCulture);break;
+				case  "strength" : strength = float.Parse (table[l, i], System.Globalization.CultureInfo.InvariantCulture);break;
+				case "canGetHeight" : canGetHeight = float.Parse (table[l, i], System.Globalization.CultureInfo.InvariantCulture);break;
+				case "standAt" : standAt = float.Parse (table[l, i], System.Globalization.CultureInfo.InvariantCulture);break;
+				case "smashing" : smashing = float.Parse (table[l, i], System.Globalization.CultureInfo.InvariantCulture);break;
+				case "missBall" : missBall = float.Parse (table[l, i], System.Globalization.CultureInfo.InvariantCulture);break;
 			}
 		}
 	}
