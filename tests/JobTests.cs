@@ -1,4 +1,5 @@
 // One test for each job of the game, played through the start's scene.
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -50,13 +51,13 @@ public class JobTests {
 
 	[Fact]
 	public void TheNpcStylesReadTheSameOnAPhoneThatWritesDecimalCommas () {
-		var culture = System.Globalization.CultureInfo.CurrentCulture;
-		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo ("de-DE");
+		var culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo ("de-DE");
 		try {
 			Play.Load ();
 			Play.Match ("Easy");
 		} finally {
-			System.Globalization.CultureInfo.CurrentCulture = culture;
+			CultureInfo.CurrentCulture = culture;
 		}
 		Assert.Equal ((3.6f, 2f, 0.05f), (data.badminton.NPC.moveSpeed, data.badminton.NPC.returnSpeed, data.badminton.NPC.smashing));
 	}
